@@ -1,0 +1,11 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace IxvoLio.Abp.Identity
+{
+    public interface IOrganizationUnitRepository
+    {
+        Task<string?> GetFullDisplayNameAsync(Guid id, string rootName = "", string spit = "/", bool reverse = false, CancellationToken cancellationToken = default);
+    }
+}
