@@ -1,4 +1,4 @@
-// Example host: does the ABP host's part for the module and calls each job.
+// Example host: does the ABP host's part and calls each job.
 using System;
 using System.Linq;
 using IxvoLio.Abp.Identity;
@@ -24,11 +24,13 @@ Console.WriteLine($"columns: {string.Join(", ", extras.Select(p => $"{p.Name} {p
 IIdentityUserRepository users = new IdentityUserRepository(db);
 IOrganizationUnitRepository units = new OrganizationUnitRepository(db);
 Console.WriteLine($"name: {await users.GetNameAsync(bob.Id)}");
-Console.WriteLine($"filter a: {string.Join(",", (await users.GetListAsync("a")).Select(u => u.UserName).Order())}");
+Console.WriteLine($"filter a: {string.Join(",", (await users.GetListAsync("a")).Select(u => u.UserName).Order())}; no filter: {(await users.GetListAsync(null)).Count}");
 Console.WriteLine($"phone unconfirmed: {(await users.FindByPhoneNumberAsync("555", false))?.UserName}");
 await users.SetLeaderAsync([bob.Id], ann.Id);
 var led = db.Users.Where(u => EF.Property<Guid?>(u, ObjectExtensionNameConsts.Leader) == ann.Id).Select(u => u.UserName);
 Console.WriteLine($"led by ann: {string.Join(",", led)}");
+await users.SetLeaderAsync([bob.Id], null);
+Console.WriteLine($"led after clearing: {led.Count()}");
 Console.WriteLine($"full name: {await units.GetFullDisplayNameAsync(east.Id, "Corp")}");
 
 public partial class Program;

@@ -135,8 +135,6 @@ namespace Volo.Abp.Identity.EntityFrameworkCore
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
-            modelBuilder.Entity<IdentityRole>();
-            modelBuilder.Entity<OrganizationUnit>();
             ObjectExtensionManager.Instance.EfCoreMappings?.Invoke(modelBuilder);
         }
     }

@@ -17,9 +17,10 @@ namespace IxvoLio.Abp.Identity.Tests
             Assert.Equal("""
                 columns: DisplayName 100, Leader, MainOrganizationUnit, Leader, Secretary
                 name: Bob Ray
-                filter a: ann,bob
+                filter a: ann,bob; no filter: 2
                 phone unconfirmed: bob
                 led by ann: bob
+                led after clearing: 0
                 full name: Corp/Sales/East
                 """, output.ToString().Trim());
         }

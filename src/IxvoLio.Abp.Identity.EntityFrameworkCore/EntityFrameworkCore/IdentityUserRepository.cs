@@ -30,7 +30,7 @@ namespace IxvoLio.Abp.Identity.EntityFrameworkCore
 
         public async Task<List<IdentityUser>> GetListAsync(string? filter, bool includeDetails = false, CancellationToken cancellationToken = default)
         {
-            return await (await GetDbSetAsync()).Where(x=>x.Name.Contains(filter) || x.UserName.Contains(filter)).ToListAsync(cancellationToken);
+            return await (await GetDbSetAsync()).IncludeDetails(includeDetails).Where(x=>filter == null || x.Name.Contains(filter) || x.UserName.Contains(filter)).ToListAsync(cancellationToken);
         }
 
         public async Task<IdentityUser?> FindByPhoneNumberAsync(string phoneNumber, bool isConfirmed = true, bool includeDetails = false, CancellationToken cancellationToken = default)
@@ -44,7 +44,7 @@ namespace IxvoLio.Abp.Identity.EntityFrameworkCore
 
             var leaderUser = await dbContext.Users.FirstOrDefaultAsync(x=>x.Id.Equals(leaderId));
 
-            if (leaderUser != null)
+            if (leaderId == null || leaderUser != null)
             {
                 var users = await dbContext.Users.Where(x=>ids.Contains(x.Id)).ToListAsync();
 
