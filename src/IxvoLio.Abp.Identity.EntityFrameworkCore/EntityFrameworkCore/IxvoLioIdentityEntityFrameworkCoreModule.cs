@@ -15,7 +15,7 @@ namespace IxvoLio.Abp.Identity.EntityFrameworkCore
         public override void ConfigureServices(ServiceConfigurationContext context)
         {
             ObjectExtensionManager.Instance
-                .MapEfCoreProperty<IdentityRole, string?>(ObjectExtensionNameConsts.DisPlayName, (entityBuilder, propertyBuilder) =>
+                .MapEfCoreProperty<IdentityRole, string?>(ObjectExtensionNameConsts.DisplayName, (entityBuilder, propertyBuilder) =>
                 {
                     propertyBuilder.HasMaxLength(100);
                 });
