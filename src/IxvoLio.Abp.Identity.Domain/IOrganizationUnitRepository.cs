@@ -6,6 +6,6 @@ namespace IxvoLio.Abp.Identity
 {
     public interface IOrganizationUnitRepository
     {
-        Task<string?> GetFullDisplayNameAsync(Guid id, string rootName = "", string spit = "/", bool reverse = false, CancellationToken cancellationToken = default);
+        Task<string?> GetFullDisplayNameAsync(Guid id, string rootName = "", string separator = "/", bool reverse = false, CancellationToken cancellationToken = default);
     }
 }

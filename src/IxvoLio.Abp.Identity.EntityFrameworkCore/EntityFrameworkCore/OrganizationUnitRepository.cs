@@ -19,7 +19,7 @@ namespace IxvoLio.Abp.Identity.EntityFrameworkCore
         {
         }
 
-        public virtual async Task<string?> GetFullDisplayNameAsync(Guid id, string rootName = "", string spit = "/", bool reverse = false, CancellationToken cancellationToken = default)
+        public virtual async Task<string?> GetFullDisplayNameAsync(Guid id, string rootName = "", string separator = "/", bool reverse = false, CancellationToken cancellationToken = default)
         {
             var list = new List<string>();
 
@@ -35,7 +35,7 @@ namespace IxvoLio.Abp.Identity.EntityFrameworkCore
                 list.Reverse();
             }
 
-            return string.Join(spit, list);
+            return string.Join(separator, list);
         }
 
         protected virtual async Task GetFullDisplayNameAsync(Guid? id, List<string> list, CancellationToken cancellationToken = default)
